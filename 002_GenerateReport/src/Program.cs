@@ -1,0 +1,22 @@
+using Microsoft.Extensions.Hosting;
+using System;
+using System.Threading.Tasks;
+
+namespace GenerateReport
+{
+    class Program
+    {
+        static async Task Main()
+        {
+            // The environment is fixed to Development regardless of deployment settings.
+            var builder = new HostBuilder().UseEnvironment(EnvironmentName.Development).UseConsoleLifetime();
+            var host = builder.Build();
+
+            using (host)
+            {
+                // Runs until the console lifetime receives a shutdown signal.
+                await host.RunAsync();
+            }
+        }
+    }
+}
