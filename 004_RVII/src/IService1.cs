@@ -6,7 +6,7 @@ using System.ServiceModel;
 namespace RVII
 {
     /// <summary>
-    /// Only GetBestShift is marked as an operation, so only it is exposed through WCF.
+    /// GetBestShift and GetBestUser are both marked as operations, so both are exposed through WCF.
     /// </summary>
     [ServiceContract]
     public interface IService1
@@ -15,8 +15,9 @@ namespace RVII
         BestShiftsDTO GetBestShift(IEnumerable<Shift> shifts, double indicatorday);
         
         /// <summary>
-        /// Without OperationContract this method is callable only in-process.
+        /// Ranks users by their summed score; exposed through WCF like GetBestShift.
         /// </summary>
+        [OperationContract]
         BestUsersDTO GetBestUser(IEnumerable<Shift> shifts, double indicatorday);
     }
 }
