@@ -9,6 +9,8 @@ namespace ShiftAssistance.StatService {
 		public class StatServiceClient: ClientBase<IStatService>, IStatService {
 			public StatServiceClient() {}
 
+#if NETFRAMEWORK
+			// Endpoints named in a configuration file: .NET's WCF client reads none.
 			public StatServiceClient(string endpointConfigurationName):
 				base(endpointConfigurationName) {}
 
@@ -20,6 +22,7 @@ namespace ShiftAssistance.StatService {
 			):
 				base(endpointConfigurationName, remoteAddress) {}
 
+#endif
 			public StatServiceClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress):
 				base(binding, remoteAddress) {}
 

@@ -1,3 +1,4 @@
+using RVII.Model;
 using ShiftAssistance.Models;
 using ShiftAssistance.ModelsDTO;
 using ShiftAssistance.Services.Interface;
@@ -27,12 +28,12 @@ public class ShiftService : IShiftService {
 	}
 
 	/// <summary>
-	/// Compares the month number only, ignoring year: December targets 1, otherwise Month + 1. So
-	/// matching shifts from any year are returned.
+	/// Compares month and year with those of a month from now: in December, January of next year.
 	/// </summary>
 	public IEnumerable<Shift> GatAllForNextMonth(int cityId) {
+		var nextMonth = DateTime.Now.AddMonths(1);
 		return context.Shift
-				.Where(s => s.CityId == cityId && s.Date.Month == (DateTime.Now.Month == 12 ? 1 : DateTime.Now.Month + 1))
+				.Where(s => s.CityId == cityId && s.Date.Month == nextMonth.Month && s.Date.Year == nextMonth.Year)
 				.ToList();
 	}
 }

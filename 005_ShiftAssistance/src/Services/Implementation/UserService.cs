@@ -1,3 +1,4 @@
+using RVII.Model;
 using ShiftAssistance.Models;
 using ShiftAssistance.Services.Interface;
 using System.Collections.Generic;

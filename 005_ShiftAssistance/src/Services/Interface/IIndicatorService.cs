@@ -1,0 +1,5 @@
+namespace ShiftAssistance.Services.Interface {
+public interface IIndicatorService {
+	double GetDayValueByDayNumber(int dayNumber);
+}
+}
