@@ -23,7 +23,7 @@ namespace GenerateReport
             try
             {
 
-                var connectionString = "Server=tcp:sqlserver.example,1433;Initial Catalog=ReportsDb;Persist Security Info=False;User ID=<user-id>;Password=<password>;MultipleActiveResultSets=False;Encrypt=True;TrustServerCertificate=False;Connection Timeout=30;";
+                var connectionString = Environment.GetEnvironmentVariable("REPORTSDB_CONNECTION") ?? "Server=tcp:sqlserver.example,1433;Initial Catalog=ReportsDb;Persist Security Info=False;User ID=<user-id>;Password=<password>;MultipleActiveResultSets=False;Encrypt=True;TrustServerCertificate=False;Connection Timeout=30;";
 
                 using (SqlConnection cnn = new SqlConnection(connectionString))
                 {

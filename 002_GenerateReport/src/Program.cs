@@ -9,7 +9,7 @@ namespace GenerateReport
         static async Task Main()
         {
             // The environment is fixed to Development regardless of deployment settings.
-            var builder = new HostBuilder().UseEnvironment(EnvironmentName.Development).UseConsoleLifetime();
+            var builder = new HostBuilder().UseEnvironment(EnvironmentName.Development).ConfigureWebJobs(b => b.AddTimers()).UseConsoleLifetime();
             var host = builder.Build();
 
             using (host)
