@@ -25,8 +25,8 @@ namespace ReportFun
         {
             // parsing the id into an int for the query.
             int id =  int.Parse(req.Query["id"]);
-            string Uri = "https://cosmos-account.example:443/";
-            string Key = "<cosmos-db-key>";
+            string Uri = Environment.GetEnvironmentVariable("COSMOS_URL") ?? "https://cosmos-account.example:443/";
+            string Key = Environment.GetEnvironmentVariable("COSMOS_KEY") ?? "<cosmos-db-key>";
             string DatabaseName = "SorageDataHistory";
             string CollectionName = "UploadedFile";
             // A missing or non-numeric id makes int.Parse throw before this query runs.
