@@ -43,7 +43,7 @@ namespace WJTest
             try
             {
                 // Создаем соединение
-                string connectionString = "Server=tcp:sqlserver.example,1433;" +
+                string connectionString = Environment.GetEnvironmentVariable("STOREDATABOX_CONNECTION") ?? "Server=tcp:sqlserver.example,1433;" +
                                               "Initial Catalog=StoreDataBox;" +
                                               "Persist Security Info=False;" +
                                               "User ID=<user-id>;" +
@@ -95,8 +95,8 @@ namespace WJTest
         {
             string _databaseName = "OrdersDB";
             string _orderCollectionName = "HardwareOrderCollection";
-            string url = "https://cosmosdb.example:443/";
-            string key = "<cosmos-db-key>";
+            string url = Environment.GetEnvironmentVariable("COSMOS_URL") ?? "https://cosmosdb.example:443/";
+            string key = Environment.GetEnvironmentVariable("COSMOS_KEY") ?? "<cosmos-db-key>";
 
 
             DocumentClient _cosmosConnection = new DocumentClient(new Uri(url), key);
