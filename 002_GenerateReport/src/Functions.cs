@@ -13,9 +13,10 @@ namespace GenerateReport
         /// </summary>
         public static void UpdateDB([TimerTrigger("0 32 * * * *", RunOnStartup = true)] TimerInfo timerInfo, TextWriter log)
         {
-            // Always writes the same three values; the result is discarded, so a failed insert
-            // leaves no trace.
+            // Always writes the same three values; a failed insert fails the run.
             var res = SaveDataToSQL(3, 10, 3);
+            if (!res)
+                throw new InvalidOperationException("Saving the report to ReportsDb failed.");
         }
 
         private static bool SaveDataToSQL(int numOfFile, int numOfWeek, int userId)

@@ -50,7 +50,7 @@ namespace ReportFun
             // The filter does not name a single partition, so the query must be allowed to span
             // partitions.
             FeedOptions queryOptions = new FeedOptions { EnableCrossPartitionQuery = true };
-            DocumentClient client = 
+            using DocumentClient client = 
                 new DocumentClient(new Uri(Uri), Key, new ConnectionPolicy { EnableEndpointDiscovery = false });
 
             // Keeps only documents whose SendedTime is strictly later than the current local time

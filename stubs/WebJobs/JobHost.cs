@@ -1,9 +1,10 @@
 // Stand-in for the WebJobs SDK 2.x host API, which is not served: the members that WJTest's Program calls, handing
 // the work on to the served 3.x host (HostBuilder, ConfigureWebJobs, AddTimers), which runs the Functions class of
-// the entry assembly.
+// the entry assembly and, as the 2.x host does, logs each run and its failure to the console.
 extern alias WebJobs3;
 using System;
 using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
 using WebJobs3::Microsoft.Extensions.Hosting;
 
 namespace Microsoft.Azure.WebJobs
@@ -46,7 +47,7 @@ namespace Microsoft.Azure.WebJobs
                 {
                     b.AddTimers();
                 }
-            }).Build();
+            }).ConfigureLogging(b => b.AddConsole()).Build();
         }
 
         /// <summary>

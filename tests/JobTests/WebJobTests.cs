@@ -37,14 +37,21 @@ namespace JobTests
         }
 
         [Fact]
-        public void GenerateReport_without_its_table_stores_nothing_and_does_not_throw()
+        public void Without_their_table_both_jobs_store_nothing_and_fail_the_run()
         {
             using var sql = Started.SqlServer(folder);
+            using var cosmosDb = Started.CosmosDb();
+            Started.Seed(cosmosDb, "OrdersDB", "HardwareOrderCollection", new { id = "1", SenderId = 7, FileName = "a", SendedTime = DateTime.Now });
             Environment.SetEnvironmentVariable("REPORTSDB_CONNECTION", Connection(sql, "ReportsDb"));
+            Environment.SetEnvironmentVariable("STOREDATABOX_CONNECTION", Connection(sql, "StoreDataBox"));
+            Environment.SetEnvironmentVariable("COSMOS_URL", cosmosDb.Url);
+            Environment.SetEnvironmentVariable("COSMOS_KEY", "a2V5");
 
-            GenerateReport.Functions.UpdateDB(null, null);
+            Assert.Throws<InvalidOperationException>(() => GenerateReport.Functions.UpdateDB(null, null));
+            Assert.Throws<InvalidOperationException>(() => WJTest.Functions.UpdateDB(null, null));
 
             Assert.Empty(Started.Sql(Path.Combine(folder, "ReportsDb.db"), "SELECT name FROM sqlite_master"));
+            Assert.Empty(Started.Sql(Path.Combine(folder, "StoreDataBox.db"), "SELECT name FROM sqlite_master"));
         }
 
         [Fact]

@@ -32,6 +32,8 @@ namespace WJTest
             // Each run inserts new rows rather than updating, so the same user and week get one
             // row per run.
             var dbUpdateResult = SaveDataToSQL(resultTask.Result);
+            if (!dbUpdateResult)
+                throw new InvalidOperationException("Saving the reports to StoreDataBox failed.");
         }
 
         /// <summary>
@@ -99,7 +101,7 @@ namespace WJTest
             string key = Environment.GetEnvironmentVariable("COSMOS_KEY") ?? "<cosmos-db-key>";
 
 
-            DocumentClient _cosmosConnection = new DocumentClient(new Uri(url), key);
+            using DocumentClient _cosmosConnection = new DocumentClient(new Uri(url), key);
             //если база не проинициалирована то создаем
             await _cosmosConnection.CreateDatabaseIfNotExistsAsync(new Database { Id = _databaseName });
 
