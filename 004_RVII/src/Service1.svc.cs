@@ -9,7 +9,7 @@ namespace RVII
     {
         public BestShiftsDTO GetBestShift(IEnumerable<Shift> shifts, double indicatorday)
         {
-            Dictionary<int, double?> q = new Dictionary<int, double?>();
+            Dictionary<int, double?> scores = new Dictionary<int, double?>();
 
             // Each shift needs ShiftVal loaded, and Id must be unique; a repeated Id makes Add
             // throw.
@@ -18,23 +18,23 @@ namespace RVII
                 // Example: balance 200, weight 1.5, indicator 2 gives 600.
                 var result = s.AccountBalance * s.ShiftVal.ShiftVal * indicatorday;
 
-                q.Add(s.Id, result);
+                scores.Add(s.Id, result);
             }
 
             // OrderByDescending is stable, so equal scores keep input order.
-            var z = q.OrderByDescending(o => o.Value).ToList();
+            var ranked = scores.OrderByDescending(o => o.Value).ToList();
 
             BestShiftsDTO bestShiftsDTO = new BestShiftsDTO()
             {
                 bestUsers = new List<BestShiftDTO>()
             };
 
-            foreach (KeyValuePair<int, double?> customer in z)
+            foreach (KeyValuePair<int, double?> score in ranked)
             {
                 BestShiftDTO bestshift = new BestShiftDTO()
                 {
-                    id = customer.Key,
-                    result = (int)customer.Value
+                    id = score.Key,
+                    result = (int)score.Value
                 };
 
                 bestShiftsDTO.bestUsers.Add(bestshift);
@@ -46,7 +46,7 @@ namespace RVII
         public BestUsersDTO GetBestUser(IEnumerable<Shift> shifts, double indicatorday)
         {
             // Keys are "UserName Surname", so the result lists names, not user ids.
-            Dictionary<string, double?> q = new Dictionary<string, double?>();
+            Dictionary<string, double?> scores = new Dictionary<string, double?>();
 
             // Every shift needs User, User1, User2 and User3 loaded.
             foreach (Shift s in shifts)
@@ -54,62 +54,62 @@ namespace RVII
                 // The whole score goes to each of the four users, not a split share.
                 var result = s.AccountBalance * s.ShiftVal.ShiftVal * indicatorday;
 
-                if (q.ContainsKey(s.User.UserName + " " + s.User.Surname))
+                if (scores.ContainsKey(s.User.UserName + " " + s.User.Surname))
                 {
-                    q[s.User.UserName + " " + s.User.Surname] = q[s.User.UserName + " " + s.User.Surname] + result;
+                    scores[s.User.UserName + " " + s.User.Surname] = scores[s.User.UserName + " " + s.User.Surname] + result;
                 }
 
                 else
                 {
-                    q.Add(s.User.UserName + " " + s.User.Surname, result);
+                    scores.Add(s.User.UserName + " " + s.User.Surname, result);
                 }
 
                 // If one user fills two slots of a shift, that shift is counted twice for them.
-                if (q.ContainsKey(s.User1.UserName + " " + s.User1.Surname))
+                if (scores.ContainsKey(s.User1.UserName + " " + s.User1.Surname))
                 {
-                    q[s.User1.UserName + " " + s.User1.Surname] = q[s.User1.UserName + " " + s.User1.Surname] + result;
+                    scores[s.User1.UserName + " " + s.User1.Surname] = scores[s.User1.UserName + " " + s.User1.Surname] + result;
                 }
 
                 else
                 {
-                    q.Add(s.User1.UserName + " " + s.User1.Surname, result);
+                    scores.Add(s.User1.UserName + " " + s.User1.Surname, result);
                 }
 
-                if (q.ContainsKey(s.User2.UserName + " " + s.User2.Surname))
+                if (scores.ContainsKey(s.User2.UserName + " " + s.User2.Surname))
                 {
-                    q[s.User2.UserName + " " + s.User2.Surname] = q[s.User2.UserName + " " + s.User2.Surname] + result;
-                }
-
-                else
-                {
-                    q.Add(s.User2.UserName + " " + s.User2.Surname, result);
-                }
-
-                if (q.ContainsKey(s.User3.UserName + " " + s.User3.Surname))
-                {
-                    q[s.User3.UserName + " " + s.User3.Surname] = q[s.User3.UserName + " " + s.User3.Surname] + result;
+                    scores[s.User2.UserName + " " + s.User2.Surname] = scores[s.User2.UserName + " " + s.User2.Surname] + result;
                 }
 
                 else
                 {
-                    q.Add(s.User3.UserName + " " + s.User3.Surname, result);
+                    scores.Add(s.User2.UserName + " " + s.User2.Surname, result);
+                }
+
+                if (scores.ContainsKey(s.User3.UserName + " " + s.User3.Surname))
+                {
+                    scores[s.User3.UserName + " " + s.User3.Surname] = scores[s.User3.UserName + " " + s.User3.Surname] + result;
+                }
+
+                else
+                {
+                    scores.Add(s.User3.UserName + " " + s.User3.Surname, result);
                 }
             }
 
             // Sorted after all sums are complete so each total reflects every shift.
-            var z = q.OrderByDescending(o => o.Value).ToList();
+            var ranked = scores.OrderByDescending(o => o.Value).ToList();
 
             BestUsersDTO bestUsersDTO = new BestUsersDTO()
             {
                 bestUsers = new List<BestUserDTO>()
             };
 
-            foreach (KeyValuePair<string, double?> customer in z)
+            foreach (KeyValuePair<string, double?> score in ranked)
             {
                 BestUserDTO bestuser = new BestUserDTO()
                 {
-                    username = customer.Key,
-                    result = (int)customer.Value
+                    username = score.Key,
+                    result = (int)score.Value
                 };
 
                 bestUsersDTO.bestUsers.Add(bestuser);
