@@ -137,7 +137,7 @@ namespace WJTest
                     b => b.SenderId,
                     (senderId, group) => new
                     {
-                        Metric = senderId,
+                        SenderId = senderId,
                         Count = group.Count()
                     })
                     .ToList();
@@ -150,7 +150,7 @@ namespace WJTest
                 {
                     NumOfFile = item.Count,
                     NumOfWeek = DateTime.Now.DayOfYear / 7,
-                    UserId = item.Metric
+                    UserId = item.SenderId
                 };
                 reportList.Add(report);
             }
